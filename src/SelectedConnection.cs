@@ -40,12 +40,12 @@ namespace Nokia.CareSuite.Connectivity
                 }
                 else
                 {
-                    connection = value;
-
                     if (suppressEvents)
                     {
                         throw new InvalidOperationException("Connection selection is blocked.");
                     }
+
+                    connection = value;
 
                     Tracer<SelectedConnection>.WriteInformation("Selected connection updated: ConnectionId: {0}", connection != null ? connection.ConnectionId : "No connection");
 

@@ -93,6 +93,7 @@ namespace Tests
             Assert.Equal("Connection selection is blocked.", blocked.Message);
             Assert.Same(a, selected.Connection);
             Assert.Throws<InvalidOperationException>(() => selected.Connection = new DeviceConnection("A"));
+            Assert.Same(a, selected.Connection);
 
             selected.ResumeEvents();
             selected.Connection = new DeviceConnection("B");
